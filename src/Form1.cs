@@ -110,7 +110,7 @@ namespace CSMW_Editor
 
         void SelectStage(int index)
         {
-            if (index > 28)
+            if (index >= 28)
             {
                 MessageBox.Show("Not supported");
                 return;
@@ -205,7 +205,7 @@ namespace CSMW_Editor
         {
             // Recomputed on both key down and key up, so releasing a modifier clears its flag
             // before the next mouse event.
-            shift = (e.Shift ? Shift.Shift : 0) | (e.Control ? Shift.Control : 0) | (e.Alt ? Shift.Alt : 0);
+            shift = (e.Shift ? Shift.Shift : 0) | (e.Control ? Shift.Ctrl : 0) | (e.Alt ? Shift.Alt : 0);
             QuickTileHotkey(e);
 
             if (editTool != null && level != null)
@@ -217,7 +217,7 @@ namespace CSMW_Editor
 
         private void Form1_KeyUp(object sender, KeyEventArgs e)
         {
-            shift = (e.Shift ? Shift.Shift : 0) | (e.Control ? Shift.Control : 0) | (e.Alt ? Shift.Alt : 0);
+            shift = (e.Shift ? Shift.Shift : 0) | (e.Control ? Shift.Ctrl : 0) | (e.Alt ? Shift.Alt : 0);
             if (editTool != null && level != null)
             {
                 if (editTool.KeyUp(level, e))

@@ -238,8 +238,32 @@ namespace CSMW_Editor
 
             for (int i = 0; i < split.Length; i+= 2)
             {
+                // Each section is a title between slashes, then its hex text.
+                if (i + 2 >= split.Length)
+                    break;
+                string title = split[i + 1].Trim();
+                byte[] converted = Hex.ConvertFromHexString(split[i + 2]);
+                // A section that does not parse is skipped, as the hex boxes skip bad text.
+                if (converted == null)
+                    continue;
 
+                // The world map's bank numbers can be viewed but not edited, as in UpdateChrHex.
+                if (title == "Chr banks" && level.levelIndex != -1)
+                {
+                    for (int j = 0; (j < converted.Length) && (j < 4); j++)
+                        level.SetChrBank(j, converted[j]);
+                    level.RefreshCharSet();
+                }
+                else if (title == "Tile set")
+                {
+                    // Six bytes a tile, in the order Copy all writes them.
+                    for (int j = 0; (j < converted.Length) && (j < 1536); j++)
+                        level.SetProperty(j / 6, (Level.PropertyEnum)(j % 6), converted[j]);
+                }
             }
+
+            UpdateSheets(true, true);
+            UpdateChrHex();
         }
 
         private void ChangeTile()

@@ -107,7 +107,7 @@ namespace CSMW_Editor.Edit
                         if(entity.low != 255)
                         {
                             // Select this entity
-                            GlobalOptions.entitySelect = (byte)entity.low;
+                            GlobalOptions.entitySelect = entity.low & 15;
                         }
                     }
                     else
@@ -115,7 +115,7 @@ namespace CSMW_Editor.Edit
                         if (entity.high != 255)
                         {
                             // Select this entity
-                            GlobalOptions.entitySelect = (byte)entity.high;
+                            GlobalOptions.entitySelect = entity.high & 15;
                         }
                     }
                 }

@@ -629,6 +629,8 @@ namespace CSMW_Editor.Edit
 			{
 				pathScripts = new List<PathScriptLine>[64];
 			}
+			// The scripts are written back into the image they were read from.
+			saveReader = reader;
 
 			for (int i = 0; i < pathScripts.Length; i++)
 			{
@@ -738,7 +740,9 @@ namespace CSMW_Editor.Edit
 
 		void Save()
 		{
-			EncodeScripts(saveReader);
+			// Nothing was decoded since the tool was chosen, so there is nothing to write back.
+			if (pathScripts != null)
+				EncodeScripts(saveReader);
 		}
 
 		void EncodeScripts(NesRomReader reader)
