@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using CSMW_Editor.Edit;
 using Xunit;
@@ -95,6 +96,84 @@ namespace CSMW_Editor.Tests
             level.SetChunk(18 + 13, 31);
             Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, () => chunks.MouseDown(level, Tile(MouseButtons.Right, 0, 20), 0, new Point(2 * 256, 0))));
             Assert.Equal(20, level.GetChunk(18 + 2));
+        }
+
+        [Fact]
+        public void EntityPlacementPlacesHighAndLowAndRemovingBothFreesTheColumn()
+        {
+            var level = Stage();
+            var tool = new EntityPlacement();
+            GlobalOptions.entitySelect = 3;
+
+            tool.MouseDown(level, Tile(MouseButtons.Left, 5, 5), 0, origin);
+            tool.MouseDown(level, Tile(MouseButtons.Left, 5, 20), 0, origin);
+            var entity = level.GetEntity(5);
+            Assert.Equal(1, entity.index);
+            Assert.Equal(0x53, entity.high);
+            Assert.Equal(20 * 16, entity.GetLowYCoordinate());
+            Assert.Equal(2, level.GetNewEntityIndex());
+
+            tool.MouseDown(level, Tile(MouseButtons.Right, 5, 5), 0, origin);
+            Assert.True(level.GetEntity(5).HasLow);
+            tool.MouseDown(level, Tile(MouseButtons.Right, 5, 20), 0, origin);
+            Assert.Equal(0, level.GetEntity(5).index);
+            Assert.Equal(1, level.GetNewEntityIndex());
+        }
+
+        [Fact]
+        public void EntityCaptureSelectsTheSlotNotTheRow()
+        {
+            var level = Stage();
+            var tool = new EntityPlacement();
+            GlobalOptions.entitySelect = 3;
+            tool.MouseDown(level, Tile(MouseButtons.Left, 5, 5), 0, origin);
+            GlobalOptions.entitySelect = 9;
+
+            tool.MouseDown(level, Tile(MouseButtons.Middle, 5, 5), 0, origin);
+            Assert.Equal(3, GlobalOptions.entitySelect);
+
+            tool.MouseDown(level, Tile(MouseButtons.Left, 7, 2), 0, origin);
+            Assert.Equal(0x23, level.GetEntity(7).high);
+        }
+
+        [Fact]
+        public void EntityPlacementRefusesA64thColumn()
+        {
+            var level = Stage();
+            for (int i = 1; i < 64; i++)
+                level.SetEntity(i, new Level.EntityPlacement(i, 0x10, 0xFF));
+
+            Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, () =>
+                Assert.False(new EntityPlacement().MouseDown(level, Tile(MouseButtons.Left, 100, 5), 0, origin))));
+            Assert.Equal(0, level.GetEntity(100).index);
+        }
+
+        [Fact]
+        public void EntryAndCheckpointStartsSplitIntoScreenAndLowByte()
+        {
+            var level = Stage();
+            var camera = new Point(256, 0);
+
+            // (300, 250) on screen is (548, 258) in the stage once Mario is centred: rounded
+            // to (544, 256), X is screen 2 and 0x20, Y is screen 1 and 16.
+            new StartingPoint(StartingPoint.PointType.Entry, false).MouseDown(level, TestRom.Mouse(MouseButtons.Left, 300, 250), 0, camera);
+            new StartingPoint(StartingPoint.PointType.Checkpoint, false).MouseDown(level, TestRom.Mouse(MouseButtons.Left, 300, 250), Shift.Shift, camera);
+
+            Assert.Equal(new[] { 2, 1, 0x20, 16 }, new[] { 0, 1, 2, 3 }.Select(v => level.GetStartpoint(false, (Level.StartPoint)v)));
+            Assert.Equal(new[] { 2, 1, 0x24, 18 }, new[] { 0, 1, 2, 3 }.Select(v => level.GetStartpoint(true, (Level.StartPoint)v)));
+            Assert.Equal(0, new Level(level.reader, 1).GetStartpoint(false, Level.StartPoint.MarioXlow));
+        }
+
+        [Fact]
+        public void BoundariesTakeTheClickedChunks()
+        {
+            var level = Stage();
+            var tool = new StartingPoint(StartingPoint.PointType.Checkpoint, true);
+
+            tool.MouseDown(level, TestRom.Mouse(MouseButtons.Left, 300, 250), 0, new Point(256, 0));
+            tool.MouseDown(level, TestRom.Mouse(MouseButtons.Right, 500, 400), 0, new Point(512, 0));
+
+            Assert.Equal(new[] { 1, 3, 0, 1 }, new[] { 4, 5, 6, 7 }.Select(v => level.GetStartpoint(true, (Level.StartPoint)v)));
         }
     }
 }
