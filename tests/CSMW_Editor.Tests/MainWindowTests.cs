@@ -40,6 +40,36 @@ namespace CSMW_Editor.Tests
         }
 
         [Fact]
+        public void LevelViewScrollsAndDrawsTheGridAndEntitySprites()
+        {
+            var reader = TestRom.Create();
+            TestRom.AddSpriteRoutine(reader);
+            // Column 16 of row 0 holds tile 1, whose top left pixel has colour 1.
+            TestRom.SetPixel(reader, 0, 9, 1);
+            var form = TestRom.OpenMainWindow(reader, 0);
+            var level = TestRom.Get<Level>(form, "level");
+            level.SetProperty(1, Level.PropertyEnum.chr0, 9);
+            level.charset.Render();
+            level.SetTile(16, 0, 1);
+            level.SetEntityIndex(0, 0x77);
+            level.SetEntity(18, new Level.EntityPlacement(1, 0x30, 0xFF));
+            var options = TestRom.Get<ToolStripMenuItem>(form, "optionsToolStripMenuItem").DropDownItems;
+            var view = TestRom.Get<PictureBox>(form, "picLevel");
+
+            TestRom.Get<HScrollBar>(form, "hScrollBar1").Value = 16;
+            TestRom.AssertColor(level.charset.palettes[1], (Bitmap)view.Image, 0, 0);
+            TestRom.AssertColor(level.charset.palettes[0], (Bitmap)view.Image, 0, 100);
+
+            options[1].PerformClick();
+            options[2].PerformClick();
+            TestRom.AssertColor(Color.Purple, (Bitmap)view.Image, 0, 100);
+            TestRom.AssertColor(CharSet.NesColor(0x2A), (Bitmap)view.Image, 2 * 16, 0x30);
+
+            options[1].PerformClick();
+            options[2].PerformClick();
+        }
+
+        [Fact]
         public void LockDuplicateChunksOptionDecidesWhetherSetTileWrites()
         {
             var form = TestRom.OpenMainWindow(TestRom.Create(), 0);
@@ -75,10 +105,14 @@ namespace CSMW_Editor.Tests
             Assert.Equal(0x23, GlobalOptions.tileSelect[0]);
             Assert.Equal(0x23, GlobalOptions.GetQuickTile(5));
             Assert.Equal(new Point(48, 32), TestRom.Get<PictureBox>(form, "picTileSelected").Location);
+            var description = TestRom.Get<Label>(form, "lblSelectedDescription");
+            Assert.StartsWith("Behavior for tile 23:", description.Text);
 
+            TestRom.Get<Level>(form, "level").SetEntityIndex(12, 0x90);
             tools.SelectedIndex = 3; // Entity placement
             TestRom.Call(form, "Form1_KeyDown", form, new KeyEventArgs(Keys.Z));
             Assert.Equal(12, GlobalOptions.entitySelect);
+            Assert.Equal("Entity 90:\n  Fuzzy", description.Text);
             Assert.Equal(5, GlobalOptions.quickTileSelected);
         }
 
@@ -90,16 +124,30 @@ namespace CSMW_Editor.Tests
             var level = TestRom.Get<Level>(form, "level");
             level.SetDoorStartpoint(3, 1, Level.StartPoint.MarioXlow, 0x40);
             level.SetDoorStartpoint(3, 1, Level.StartPoint.CameraXhigh, 0x03);
-            // Bit 0x20 is not part of the stage number.
-            level.SetDoorStageDest(3, 1, 0, 0x25);
             TestRom.Get<ListBox>(form, "listDoorSource").SelectedIndex = 3;
             TestRom.Get<ListBox>(form, "listDoorNumber").SelectedIndex = 1;
+            // Bit 0x20 is not part of the stage number.
+            TestRom.Get<TextBox>(form, "txtDoorHexB").Text = "25 05 1D 05";
+            Assert.Equal(0x1D, level.GetDoorStageDest(3, 1, 2));
+            GlobalOptions.OnDoorHexBChanged();
+            Assert.Equal("Stage destination: 2-2", TestRom.Get<Label>(form, "lblDoorDest").Text);
 
             TestRom.Call(form, "btnDoorGoto_Click", form, EventArgs.Empty);
 
             Assert.Equal(5, TestRom.Get<Level>(form, "level").levelIndex);
             Assert.Equal((0x340 - 256) / 16, TestRom.Get<HScrollBar>(form, "hScrollBar1").Value);
-            Assert.Equal("25 00 00 00", TestRom.Get<TextBox>(form, "txtDoorHexB").Text);
+            Assert.Equal("25 05 1D 05", TestRom.Get<TextBox>(form, "txtDoorHexB").Text);
+        }
+
+        [Fact]
+        public void ToolDescriptionButtonShowsTheDescription()
+        {
+            var form = TestRom.OpenMainWindow(TestRom.Create(), 0);
+            var button = TestRom.Get<Button>(form, "btnToolDesc");
+            Assert.False(TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
+
+            TestRom.Get<ListBox>(form, "listTools").SelectedIndex = 2;
+            Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -45,6 +46,41 @@ namespace CSMW_Editor.Tests
                 reader.Write16(0x7B76E + (i >> 2) * 2, 0xB100 + (i >> 2) * 0x20);
             }
             return reader;
+        }
+
+        /// <summary>
+        /// Sets the top left pixel of a char in a 1 KiB CHR bank to a colour value 0 to 3.
+        /// </summary>
+        public static void SetPixel(NesRomReader reader, int bank, int chr, int value)
+        {
+            int addr = reader.chrStart + bank * 0x400 + chr * 16;
+            reader.Write8(addr, (value & 1) << 7);
+            reader.Write8(addr + 8, (value >> 1) << 7);
+        }
+
+        public static void AssertColor(Color expected, Bitmap bmp, int x, int y)
+        {
+            Assert.Equal(expected.ToArgb(), bmp.GetPixel(x, y).ToArgb());
+        }
+
+        /// <summary>
+        /// The game's sprite routine at $ED14 in the last bank, reduced to drawing one OAM entry
+        /// (Y $80, tile 7, palette 1, X $80) whose colour 1 is $2A, from sprite bank $20.
+        /// </summary>
+        public static void AddSpriteRoutine(NesRomReader reader)
+        {
+            byte[] routine =
+            {
+                0xA9, 0x80, 0x8D, 0x00, 0x02,
+                0xA9, 0x07, 0x8D, 0x01, 0x02,
+                0xA9, 0x01, 0x8D, 0x02, 0x02,
+                0xA9, 0x80, 0x8D, 0x03, 0x02,
+                0xA9, 0x2A, 0x8D, 0xBA, 0x03,
+                0xA9, 0x20, 0x8D, 0xC7, 0x03,
+                0x60,
+            };
+            routine.CopyTo(reader.data, 16 + 0x7ED14);
+            SetPixel(reader, 0x20, 7, 1);
         }
 
         /// <summary>
