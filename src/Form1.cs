@@ -527,7 +527,8 @@ namespace CSMW_Editor
 
         /// <summary>
         /// Set while the user's typed bytes are written. It stops DoorHexBChanged from rewriting
-        /// the text box mid-typing, which would reformat the text and move the caret.
+        /// the text box mid-typing, which would reformat the text and move the caret; the
+        /// destination label still follows.
         /// </summary>
         bool changingDoorHexB = false;
         private void txtDoorHexB_TextChanged(object sender, EventArgs e)
@@ -549,14 +550,15 @@ namespace CSMW_Editor
 
         void DoorHexBChanged()
         {
-            if (!changingDoorHexB && level != null)
+            if (level != null)
             {
                 byte[] output = new byte[4];
                 int source = GlobalOptions.doorSource;
                 int door = GlobalOptions.doorNumber;
                 for (int i = 0; i < output.Length; i++)
                     output[i] = (byte)level.GetDoorStageDest(source, door, i);
-                txtDoorHexB.Text = Hex.ConvertToHexString(output);
+                if (!changingDoorHexB)
+                    txtDoorHexB.Text = Hex.ConvertToHexString(output);
                 lblDoorDest.Text = $"Stage destination: {Level.GetLevelName(output[0] & 0xDF)}";
             }
         }
@@ -595,6 +597,8 @@ namespace CSMW_Editor
                 changingPath = true;
                 GlobalOptions.selectedNode = ((PathEdit.PathScriptLine) listPathNode.SelectedItem);
                 GlobalOptions.OnSelectedNodeChanged();
+                // The guard skips GlobalOptions_UpdateSelectedNode, so the animation is shown here.
+                comboPathSprite.SelectedIndex = PathEdit.spriteNames.FindIndex(sn => sn.index == GlobalOptions.selectedNode.sprite);
                 RenderLevel();
                 changingPath = false;
             }

@@ -26,9 +26,7 @@ namespace CSMW_Editor
 
         private void FrmTileset_Load(object sender, EventArgs e)
         {
-            // The title shows the world as levelIndex / 4 + 1 and the stage within it, with the
-            // fourth slot labelled "Fort"; for example index 7 gives "2-Fort".
-            Text += string.Format(": {0}-{1}", (level.levelIndex / 4) + 1, level.levelIndex % 4 != 3 ? (level.levelIndex % 4 + 1).ToString() : "Fort");
+            Text += ": " + Level.GetLevelName(level.levelIndex);
 
             for (int i = 0; i < 0x100; i++)
                 listBehavior.Items.Add(i.ToString("x2") + " - " + TileBehavior.GetBehaviorDescription(level.reader, i));

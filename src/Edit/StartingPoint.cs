@@ -25,7 +25,7 @@ namespace CSMW_Editor.Edit
             return
                 "\tStart position:" + Environment.NewLine +
                 "Left click to place starting point rounded to nearest 16 pixels." + Environment.NewLine +
-                "Right click to place starting point without rounding." + Environment.NewLine +
+                "Hold shift to place starting point without rounding." + Environment.NewLine +
                 Environment.NewLine + "\tBoundaries" + Environment.NewLine +
                 "Left click to place top left chunk." + Environment.NewLine +
                 "Right click to place bottom right chunk." + Environment.NewLine +

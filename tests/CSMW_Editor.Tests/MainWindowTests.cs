@@ -129,7 +129,6 @@ namespace CSMW_Editor.Tests
             // Bit 0x20 is not part of the stage number.
             TestRom.Get<TextBox>(form, "txtDoorHexB").Text = "25 05 1D 05";
             Assert.Equal(0x1D, level.GetDoorStageDest(3, 1, 2));
-            GlobalOptions.OnDoorHexBChanged();
             Assert.Equal("Stage destination: 2-2", TestRom.Get<Label>(form, "lblDoorDest").Text);
 
             TestRom.Call(form, "btnDoorGoto_Click", form, EventArgs.Empty);

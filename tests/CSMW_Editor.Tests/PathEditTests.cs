@@ -68,18 +68,26 @@ namespace CSMW_Editor.Tests
         public void PathAndNodeListsSelectANodeInTheMainWindow()
         {
             var reader = WorldMap();
+            // Path 1 walks down, so its node shows another animation than path 0's.
+            reader.Write8(0x55285, 0);
             var form = TestRom.OpenMainWindow(reader, 0);
             TestRom.Get<ToolStripMenuItem>(form, "stageToolStripMenuItem").DropDownItems[28].PerformClick();
             TestRom.Get<ListBox>(form, "listTools").SelectedIndex = 10;
             Assert.True(TestRom.Get<Panel>(form, "panelPath").Visible);
-
-            TestRom.Get<ListBox>(form, "listPath").SelectedIndex = 2;
+            var paths = TestRom.Get<ListBox>(form, "listPath");
             var nodes = TestRom.Get<ListBox>(form, "listPathNode");
+            var animation = TestRom.Get<ComboBox>(form, "comboPathSprite");
+            paths.SelectedIndex = 1;
+            nodes.SelectedIndex = 0;
+            Assert.Equal("Walk right", animation.Text);
+
+            paths.SelectedIndex = 2;
             Assert.Equal("M, E, 1.0", nodes.Items[0].ToString());
             nodes.SelectedIndex = 0;
 
             Assert.Same(nodes.Items[0], GlobalOptions.selectedNode);
-            Assert.Equal(new byte[] { 1, 2, 16, 17 }, Script(reader, 2));
+            Assert.Equal("Walk down", animation.Text);
+            Assert.Equal(new byte[] { 1, 2, 16, 0 }, Script(reader, 2));
         }
     }
 }
