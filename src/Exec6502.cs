@@ -9,10 +9,10 @@ namespace CSMW_Editor
     {
         public NesRomReader reader;
         /// <summary>
-        /// The table is static but is refilled by every constructor, because DefCode binds
-        /// delegates to the instance that calls Init.
+        /// Each instance fills its own table, because DefCode binds delegates to the instance that
+        /// calls Init.
         /// </summary>
-        private static InstructionSet[] opcode = new InstructionSet[256];
+        private InstructionSet[] opcode = new InstructionSet[256];
         private delegate int DelAddrmode();
         private delegate void DelOpcode(int i);
 
@@ -362,6 +362,8 @@ namespace CSMW_Editor
                 int p1 = r_PC;
                 pair.CallOpcode(addr);
                 int p2 = r_PC;
+                // The trace's own reads below are not charged, so the run matches Execute.
+                int cyclesSave = cyclesRemaining;
                 // Indentation follows JSR/RTS depth. It is skipped once more RTS than JSR have
                 // run.
                 if( callCount >= 0)
@@ -427,6 +429,7 @@ namespace CSMW_Editor
                 // straight-line runs.
                 if (p1 != p2)
                     sb.Append(Environment.NewLine);                
+                cyclesRemaining = cyclesSave;
             }
             // The RAM dump prints 16 bytes per row with the address first, plus an extra gap every
             // 4 bytes.
@@ -589,7 +592,7 @@ namespace CSMW_Editor
         void op___NOP(int i) { }
         void op___ORA(int i) { i = Read8(i); i |= r_A; r_A = (byte)(i&0xFF); f_nz = i; }
         void op___PHA(int i) { Push8(r_A); }
-        void op___PLA(int i) { r_A = (byte)Pull8(); }
+        void op___PLA(int i) { r_A = (byte)Pull8(); f_nz = r_A; }
         void op___RLA(int i) { i = (r_A << 1) + (f_c & 1); r_A = (byte)i; f_nzc = i; }
         void op___ROL(int i) { int ii = Read8(i); ii <<= 1; ii |= (f_c & 1); Write8(i, ii); f_nzc = ii; }
         /// <summary>

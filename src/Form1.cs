@@ -606,32 +606,35 @@ namespace CSMW_Editor
 
         private void comboPathSprite_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!changingPath && level != null)
+            // With no node selected, there is nothing to give the animation to.
+            if (!changingPath && level != null && GlobalOptions.selectedNode != null)
             {
                 PathEdit.SpriteName sn = (PathEdit.SpriteName) comboPathSprite.SelectedItem;
                 GlobalOptions.selectedNode.sprite = (byte) (sn.index);
+                // Tells PathEdit to write the scripts back, as its own node edits do.
+                GlobalOptions.OnSelectedNodeChanged();
             }
         }
 
         /// <summary>
-        /// The node list is rebuilt from the node's own list and re-selected under the changingPath
-        /// guard, so those selections do not trigger listPathNode_SelectedIndexChanged.
+        /// The node list is cleared, rebuilt from the node's own list and re-selected under the
+        /// changingPath guard, so those changes do not trigger listPathNode_SelectedIndexChanged.
         /// </summary>
         private void GlobalOptions_UpdateSelectedNode()
         {
             if (!changingPath && level != null)
             {
                 PathEdit.PathScriptLine node = GlobalOptions.selectedNode;
+                changingPath = true;
                 listPathNode.Items.Clear();
                 if (node != null)
                 {
-                    changingPath = true;
                     listPathNode.Items.AddRange(node.baseList.ToArray());
                     listPathNode.SelectedIndex = node.listIndex;
                     int index = PathEdit.spriteNames.FindIndex((PathEdit.SpriteName sn) => { return sn.index == node.sprite; });
                     comboPathSprite.SelectedIndex = index;
-                    changingPath = false;
                 }
+                changingPath = false;
             }
         }
 
@@ -818,9 +821,12 @@ namespace CSMW_Editor
                         // offset inside the current 256-pixel span, and three lines cover the
                         // 512-pixel view. The horizontal line sits at y = 240.
                         int cam_x = -(camera.X & 255);
-                        for (int x = 0; x < 256 * 3; x += 256)
-                            graphics.DrawLine(new Pen(Brushes.Purple, 3), cam_x + x, 0, cam_x + x, 448);
-                        graphics.DrawLine(new Pen(Brushes.Purple, 3), cam_x, 256 - 16, cam_x + 256 * 3, 256 - 16);
+                        using (Pen pen = new Pen(Brushes.Purple, 3))
+                        {
+                            for (int x = 0; x < 256 * 3; x += 256)
+                                graphics.DrawLine(pen, cam_x + x, 0, cam_x + x, 448);
+                            graphics.DrawLine(pen, cam_x, 256 - 16, cam_x + 256 * 3, 256 - 16);
+                        }
                     }
                     editTool?.Render(level, graphics, GetCamera());
                 }

@@ -136,7 +136,8 @@ namespace CSMW_Editor
         private void picPalette_MouseDown(object sender, MouseEventArgs e)
         {
             // The palette strip has four equal bands, so Y scaled by 4 over the height picks 0..3.
-            palette = (e.Y * 4) / picPalette.Height;
+            // A drag above or below the strip keeps the nearest band.
+            palette = Math.Max(0, Math.Min(3, (e.Y * 4) / picPalette.Height));
             // The stored palette value is the choice times 85, so 0..3 becomes 0, 85, 170 or 255;
             // HighlightSelectedPalette reads it back with "& 3", which works because 85, 170 and
             // 255 end in bit pairs 01, 10 and 11.
@@ -296,7 +297,8 @@ namespace CSMW_Editor
                     new RectangleF((tileIndex & 0xF) * 16 - 0.5f, (tileIndex & 0xF0) - 0.5f, 16, 16), GraphicsUnit.Pixel);
 
                 Size sz = picTilePartSelect.Size;
-                g.DrawRectangle(new Pen(Brushes.Red, 3), new Rectangle(partIndex == 1 || partIndex == 3 ? sz.Width / 2 : 0, partIndex == 2 || partIndex == 3 ? sz.Height / 2 : 0, sz.Width / 2, sz.Height / 2));
+                using (Pen pen = new Pen(Brushes.Red, 3))
+                    g.DrawRectangle(pen, new Rectangle(partIndex == 1 || partIndex == 3 ? sz.Width / 2 : 0, partIndex == 2 || partIndex == 3 ? sz.Height / 2 : 0, sz.Width / 2, sz.Height / 2));
 
                 picTilePartSelect.Refresh();
             }
@@ -331,7 +333,10 @@ namespace CSMW_Editor
                     // picChrSelect_MouseDown.
                     g.DrawImage(chrImg, new RectangleF(-0.5f, -0.5f, 256, 256), new RectangleF(0, 0, 128, 128), GraphicsUnit.Pixel);
                 }
+                // The old char sheet is this window's own; the tile sheet below is the charset's.
+                Image oldBmp = picChrSelect.Image;
                 picChrSelect.Image = newBmp;
+                oldBmp?.Dispose();
             }
 
             if (updateTileset)

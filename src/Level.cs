@@ -314,9 +314,8 @@ namespace CSMW_Editor
 
             public Properties Clone()
             {
-                // Array.Resize to the same length returns the same array, so this clone shares its
-                // bytes with the source.
-                return new Properties(_data);
+                // A copy of the bytes, since the constructor may keep the array it is given.
+                return new Properties((byte[])_data.Clone());
             }
         }
 

@@ -142,6 +142,7 @@ namespace CSMW_Editor.Edit
         public void Render(Level level, Graphics g, Point camera)
         {
             int x = camera.X / 16;
+            Pen pen = new Pen(Brushes.DarkGoldenrod, 3);
             // Draws markers for the 32 columns starting at the camera's leftmost visible column.
             for (int i = 0; i < 32; i++)
             {
@@ -150,13 +151,14 @@ namespace CSMW_Editor.Edit
 
                 if (entity.HasHigh)
                 {
-                    g.DrawRectangle(new Pen(Brushes.DarkGoldenrod, 3), new Rectangle(i * 16, entity.GetHighYCoordinate(), 15, 15));
+                    g.DrawRectangle(pen, new Rectangle(i * 16, entity.GetHighYCoordinate(), 15, 15));
                 }
                 if (entity.HasLow)
                 {
-                    g.DrawRectangle(new Pen(Brushes.DarkGoldenrod, 3), new Rectangle(i * 16, entity.GetLowYCoordinate(), 15, 15));
+                    g.DrawRectangle(pen, new Rectangle(i * 16, entity.GetLowYCoordinate(), 15, 15));
                 }
             }
+            pen.Dispose();
         }
 
         public void ToolChanged(bool active)

@@ -70,9 +70,9 @@ namespace CSMW_Editor.Edit
             if ((int)e.Button != 0 && MouseDown(level, e, shift, camera))
                 return true;
 
-            // Only the return value is reported when the tile under the cursor is unchanged and
-            // nothing was painted.
-            return oldMouse == mouseOver;
+            // Nothing was painted, so a redraw is asked for only when the cursor moved to another
+            // tile and its marker must follow.
+            return oldMouse != mouseOver;
         }
 
         public bool MouseUp(Level level, MouseEventArgs e, Shift shift, Point camera)
@@ -82,7 +82,8 @@ namespace CSMW_Editor.Edit
 
         public void Render(Level level, Graphics g, Point camera)
         {
-            g.DrawRectangle(new Pen(Brushes.Red, 3), new Rectangle(mouseOver.X, mouseOver.Y, 15, 15));
+            using (Pen pen = new Pen(Brushes.Red, 3))
+                g.DrawRectangle(pen, new Rectangle(mouseOver.X, mouseOver.Y, 15, 15));
         }
 
         public void ToolChanged(bool active)

@@ -158,6 +158,7 @@ namespace CSMW_Editor.Edit
 			{
 				case Keys.Return:
 					var selectedNode = GlobalOptions.selectedNode;
+					if (selectedNode == null) return false;
 					// New steps copy the selected step's move, direction and sprite, with a length
 					// of 16 (one tile).
 					var newScriptLine = new PathScriptLine(selectedNode.baseList, selectedNode.move, selectedNode.direction, 16, selectedNode.sprite);
@@ -168,6 +169,7 @@ namespace CSMW_Editor.Edit
 
 				case Keys.Delete:
 					var scriptLine = GlobalOptions.selectedNode;
+					if (scriptLine == null) return false;
 					// The last step of a script can't be deleted; after a deletion the selection
 					// moves to the step now at that index, or to the new last step.
 					if (scriptLine.baseList.Count > 1)
@@ -349,7 +351,7 @@ namespace CSMW_Editor.Edit
 
 				// Distances are rounded to the nearest 16 by default, 8 with Ctrl, or left exact
 				// with Shift. Example: dx 23 becomes (23+8)&~15 = 16. The larger of the two axes
-				// becomes the step length, cast to a byte.
+				// becomes the step length, held at 255 so it fits its byte.
 				if ((shift & Shift.Shift) == 0)
 				{
 					if ((shift & Shift.Ctrl) != 0)
@@ -368,7 +370,7 @@ namespace CSMW_Editor.Edit
 					}
 				}
 
-				GlobalOptions.selectedNode.distance = (byte)(dx > dy ? dx : dy);
+				GlobalOptions.selectedNode.distance = (byte)Math.Min(dx > dy ? dx : dy, 255);
 				GlobalOptions.OnSelectedNodeChanged();
 			}
 
@@ -447,11 +449,13 @@ namespace CSMW_Editor.Edit
 					g.DrawRectangle(usePen, new Rectangle(i.location.X - camera.X, i.location.Y - camera.Y, 15, 15));
 				}
 			}
+			penBlack.Dispose();
+			penWhite.Dispose();
+			penRed.Dispose();
 
 			// direction arrows
+			using (Pen penArrow = new Pen(Brushes.Black, 4))
 			{
-				Pen penArrow = new Pen(Brushes.Black, 4);
-
 				foreach (var i in nodes)
 				{
 					if (GlobalOptions.pathSelect == -1 || GlobalOptions.pathSelect == i.levelIndex)
@@ -462,10 +466,8 @@ namespace CSMW_Editor.Edit
 			}
 
 			// move mario or camera
+			using (Pen penMario = new Pen(Brushes.Red, 2), penCamera = new Pen(Brushes.LightGreen, 2))
 			{
-				Pen penMario = new Pen(Brushes.Red, 2);
-				Pen penCamera = new Pen(Brushes.LightGreen, 2);
-
 				foreach (var i in nodes)
 				{
 					if (GlobalOptions.pathSelect == -1 || GlobalOptions.pathSelect == i.levelIndex)
@@ -592,9 +594,8 @@ namespace CSMW_Editor.Edit
 		InputPair GetInput(NesRomReader reader, int index)
 		{
 			int offset = 0x55C03 + index * 2;
-			// Both halves are read from the same byte, while SetInput writes front first and back
-			// second.
-			return new InputPair((InputNes)reader.Read8(offset), (InputNes)reader.Read8(offset + 0));
+			// SetInput writes front first and back second.
+			return new InputPair((InputNes)reader.Read8(offset + 1), (InputNes)reader.Read8(offset + 0));
 		}
 
 		void SetInput(NesRomReader reader, int index, InputPair input)
@@ -718,7 +719,7 @@ namespace CSMW_Editor.Edit
 							}
 						}
 
-						if (cameraStart.Y < -1)
+						if (cameraStart.Y < 0)
 						{
 							cameraStart.Y = 0;
 							if (cameraError < 0)

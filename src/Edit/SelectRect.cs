@@ -95,7 +95,12 @@ namespace CSMW_Editor.Edit
                     // growing the list.
                     int clipboard = 0;
                     if (clipboard >= 0 && clipboard < copyList.Count)
+                    {
+                        // Copying is only offered outside paste mode, so no paste shows the old
+                        // preview.
+                        copyList[clipboard].bmp.Dispose();
                         copyList[clipboard] = copy;
+                    }
                     else
                         copyList.Add(copy);
                 }
@@ -241,17 +246,19 @@ namespace CSMW_Editor.Edit
 
             if (!pasteMode)
             {
-                g.DrawRectangle(new Pen(Brushes.Red, 2), new Rectangle(
-                    selected.X * 16 - camera.X,
-                    selected.Y * 16 - camera.Y,
-                    selected.Width * 16,
-                    selected.Height * 16));
+                using (Pen pen = new Pen(Brushes.Red, 2))
+                    g.DrawRectangle(pen, new Rectangle(
+                        selected.X * 16 - camera.X,
+                        selected.Y * 16 - camera.Y,
+                        selected.Width * 16,
+                        selected.Height * 16));
             }
             else
             {
                 Point dest = new Point(pasteLocation.X * 16 - camera.X, pasteLocation.Y * 16 - camera.Y);
 
-                g.DrawRectangle(new Pen(Brushes.MediumPurple, 3), new Rectangle(dest, pasteCopy.bmp.Size));
+                using (Pen pen = new Pen(Brushes.MediumPurple, 3))
+                    g.DrawRectangle(pen, new Rectangle(dest, pasteCopy.bmp.Size));
 
                 g.DrawImage(pasteCopy.bmp, dest);
             }

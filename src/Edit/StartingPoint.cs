@@ -124,7 +124,8 @@ namespace CSMW_Editor.Edit
             bounds.Y -= camera.Y;
 
             // Draw boundary area
-            g.DrawRectangle(new Pen(Brushes.Red, 8), bounds);
+            using (Pen pen = new Pen(Brushes.Red, 8))
+                g.DrawRectangle(pen, bounds);
 
             // Get mario position
             Point mario = new Point(
@@ -221,8 +222,8 @@ namespace CSMW_Editor.Edit
                     // destination as stored on entry.
                     int doorLevel = level.GetDoorStageDest(GlobalOptions.doorSource, GlobalOptions.doorNumber, 0);
 
-                    // Ask to make door pointers vanilla
-                    if (!Patches.doors.IsChanged(level.reader) && !level.IsValidDoor(GlobalOptions.doorSource, GlobalOptions.doorNumber))
+                    // Ask to make door pointers vanilla, once until the next redraw, as below
+                    if (!Patches.doors.IsChanged(level.reader) && !level.IsValidDoor(GlobalOptions.doorSource, GlobalOptions.doorNumber) && warningMessageAnswer == DialogResult.None)
                     {
                         warningMessageAnswer =
                             MessageBox.Show("This door doesn't exist in the original format.\n" +

@@ -53,5 +53,19 @@ namespace CSMW_Editor.Tests
             Assert.Equal(48, level.GetDoorStartpoint(3, 1, Level.StartPoint.MarioYlow));
             Assert.True(Patches.doors.IsOriginal(level.reader));
         }
+
+        [Fact]
+        public void ANoToFormattingIsAskedOnceAClickAndLeavesTheTables()
+        {
+            var level = new Level(TestRom.Create(), 4);
+            // Stage 1-1 has no doors in the original tables.
+            GlobalOptions.doorSource = 0;
+            GlobalOptions.doorNumber = 0;
+            var tool = new StartingPoint(StartingPoint.PointType.Door, false);
+
+            Assert.Equal(1, TestRom.AnswerMessageBoxes(DialogResult.No, () => tool.MouseDown(level, TestRom.Mouse(MouseButtons.Left, 100, 50), 0, new Point(0, 0))));
+
+            Assert.True(Patches.doors.IsOriginal(level.reader));
+        }
     }
 }

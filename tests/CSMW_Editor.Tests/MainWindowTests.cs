@@ -143,10 +143,10 @@ namespace CSMW_Editor.Tests
         {
             var form = TestRom.OpenMainWindow(TestRom.Create(), 0);
             var button = TestRom.Get<Button>(form, "btnToolDesc");
-            Assert.False(TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
+            Assert.Equal(0, TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
 
             TestRom.Get<ListBox>(form, "listTools").SelectedIndex = 2;
-            Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
+            Assert.Equal(1, TestRom.AnswerMessageBoxes(DialogResult.OK, button.PerformClick));
         }
 
         [Fact]

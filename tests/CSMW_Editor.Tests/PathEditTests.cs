@@ -42,6 +42,10 @@ namespace CSMW_Editor.Tests
             tool.ToolChanged(true);
             GlobalOptions.pathSelect = -1;
             var origin = new Point(0, 0);
+            // With no node selected, Enter and Delete have nothing to act on.
+            GlobalOptions.selectedNode = null;
+            Assert.False(tool.KeyDown(level, new KeyEventArgs(Keys.Enter)));
+            Assert.False(tool.KeyDown(level, new KeyEventArgs(Keys.Delete)));
 
             tool.MouseMove(level, TestRom.Mouse(MouseButtons.None, 72, 72), 0, origin);
             tool.MouseDown(level, TestRom.Mouse(MouseButtons.Left, 72, 72), 0, origin);
@@ -77,6 +81,8 @@ namespace CSMW_Editor.Tests
             var paths = TestRom.Get<ListBox>(form, "listPath");
             var nodes = TestRom.Get<ListBox>(form, "listPathNode");
             var animation = TestRom.Get<ComboBox>(form, "comboPathSprite");
+            GlobalOptions.selectedNode = null;
+            animation.SelectedIndex = 1;
             paths.SelectedIndex = 1;
             nodes.SelectedIndex = 0;
             Assert.Equal("Walk right", animation.Text);
@@ -88,6 +94,13 @@ namespace CSMW_Editor.Tests
             Assert.Same(nodes.Items[0], GlobalOptions.selectedNode);
             Assert.Equal("Walk down", animation.Text);
             Assert.Equal(new byte[] { 1, 2, 16, 0 }, Script(reader, 2));
+
+            // Enter rebuilds the node list; the node stays selected and its animation can change.
+            TestRom.Call(form, "Form1_KeyDown", form, new KeyEventArgs(Keys.Enter));
+            Assert.Equal(2, nodes.Items.Count);
+            Assert.Same(nodes.SelectedItem, GlobalOptions.selectedNode);
+            animation.SelectedIndex = 0;
+            Assert.Equal(new byte[] { 1, 2, 16, 17, 1, 2, 16, 0 }, Script(reader, 2));
         }
     }
 }

@@ -115,18 +115,18 @@ namespace CSMW_Editor.Tests
         }
 
         /// <summary>
-        /// Runs the action, giving each message box it opens the answer; tells whether any opened.
+        /// Runs the action, giving each message box it opens the answer; tells how many opened.
         /// </summary>
-        public static bool AnswerMessageBoxes(DialogResult answer, Action action)
+        public static int AnswerMessageBoxes(DialogResult answer, Action action)
         {
-            bool shown = false;
+            int shown = 0;
             using (var timer = new Timer { Interval = 50 })
             {
                 timer.Tick += delegate
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.DialogResult == DialogResult.None).ToArray())
                     {
-                        shown = true;
+                        shown++;
                         box.DialogResult = answer;
                     }
                 };

@@ -35,6 +35,10 @@ namespace CSMW_Editor.Tests
 
             Assert.Equal(new Level.Properties(0, 0, 0, 0x34, 170, 0x21).data, level.GetProperties(0x12).data);
             Assert.Equal("00 00 00 34 AA 21", TestRom.Get<TextBox>(form, "txtRawData").Text);
+
+            // Dragged below the strip, the last band is kept.
+            TestRom.Call(form, "picPalette_MouseMove", form, TestRom.Mouse(MouseButtons.Left, 2, palette.Height * 2));
+            Assert.Equal(255, level.GetProperty(0x12, Level.PropertyEnum.palette));
         }
 
         [Fact]
@@ -49,6 +53,11 @@ namespace CSMW_Editor.Tests
 
             Assert.Equal(new byte[] { 1, 2, 3, 4, 0x55, 6 }, level.GetProperties(5).data);
             Assert.Equal(new byte[] { 0x0A, 0x0B, 0x0C, 0x0D }, level.GetChrBanks());
+
+            var properties = level.GetProperties(5);
+            var clone = properties.Clone();
+            clone.behavior = 9;
+            Assert.Equal(6, properties.behavior);
         }
 
         [Fact]

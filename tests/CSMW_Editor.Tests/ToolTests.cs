@@ -39,6 +39,10 @@ namespace CSMW_Editor.Tests
 
             paint.MouseDown(level, Tile(MouseButtons.Right, 18, 3), 0, origin);
             Assert.Equal(0, level.GetTile(18, 3));
+
+            // Hovering redraws only when the marker moves to another tile.
+            Assert.True(paint.MouseMove(level, Tile(MouseButtons.None, 6, 6), 0, origin));
+            Assert.False(paint.MouseMove(level, Tile(MouseButtons.None, 6, 6), 0, origin));
         }
 
         [Fact]
@@ -94,7 +98,7 @@ namespace CSMW_Editor.Tests
             // Columns 12 and 13 of the bottom row take the last free ids; column 2 still shares 20.
             level.SetChunk(18 + 12, 30);
             level.SetChunk(18 + 13, 31);
-            Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, () => chunks.MouseDown(level, Tile(MouseButtons.Right, 0, 20), 0, new Point(2 * 256, 0))));
+            Assert.Equal(1, TestRom.AnswerMessageBoxes(DialogResult.OK, () => chunks.MouseDown(level, Tile(MouseButtons.Right, 0, 20), 0, new Point(2 * 256, 0))));
             Assert.Equal(20, level.GetChunk(18 + 2));
         }
 
@@ -143,7 +147,7 @@ namespace CSMW_Editor.Tests
             for (int i = 1; i < 64; i++)
                 level.SetEntity(i, new Level.EntityPlacement(i, 0x10, 0xFF));
 
-            Assert.True(TestRom.AnswerMessageBoxes(DialogResult.OK, () =>
+            Assert.Equal(1, TestRom.AnswerMessageBoxes(DialogResult.OK, () =>
                 Assert.False(new EntityPlacement().MouseDown(level, Tile(MouseButtons.Left, 100, 5), 0, origin))));
             Assert.Equal(0, level.GetEntity(100).index);
         }
