@@ -325,7 +325,7 @@ namespace CSMW_Editor
         static Sprite CreateBitmap(Level level, int entityID)
         {
             var exec = new Exec6502(level.reader);
-            var sprite = exec.ram;
+            var ram = exec.ram;
             // I don't want to set up SMW's from-scratch graphics calculations.
             // Instead, I'll create and load the first level's initial state and use that.
             SavedState.LoadRegular(exec.ram);
@@ -363,8 +363,8 @@ namespace CSMW_Editor
                 // The sprite table at 0x200 holds 64 entries of 4 bytes each: Y, tile, attributes,
                 // X.
                 for (int sp = 0; sp < 256; sp += 4) {
-                    int y = sprite[0x200 + sp];
-                    int x = sprite[0x203 + sp];
+                    int y = ram[0x200 + sp];
+                    int x = ram[0x203 + sp];
                     // Entries with Y above 232 or X at or below 64 are treated as not drawn. The
                     // same test is repeated in the drawing loop, so the two must stay identical or
                     // tiles will fall outside the bitmap.
@@ -379,8 +379,8 @@ namespace CSMW_Editor
                 }
                 // Palettes and CHR banks are taken from RAM after every frame, so the drawing
                 // below uses the state of the last emulated frame.
-                level.charset.SetSpritePalettes(sprite, 949);
-                level.charset.SetSpriteChrBanks(sprite, 965);
+                level.charset.SetSpritePalettes(ram, 949);
+                level.charset.SetSpriteChrBanks(ram, 965);
                 // min.X <= max.X only once at least one visible entry was found.
                 if (min.X <= max.X) break;
             }
@@ -393,14 +393,14 @@ namespace CSMW_Editor
             var bitmap = (min.X > max.X) ? new Bitmap(8, 8) : new Bitmap(rect.Width, rect.Height);
 
             for (int sp = 0; sp < 256; sp += 4) {
-                int y = sprite[0x200 + sp];
-                int x = sprite[0x203 + sp];
+                int y = ram[0x200 + sp];
+                int x = ram[0x203 + sp];
                 if ((y > 232) || (x <= 64)) {
                     // The sprite is offscreen. It hasn't been rendered yet.
                     continue;
                 }
-                int tile = sprite[0x201 + sp];
-                var at = sprite[0x202 + sp];
+                int tile = ram[0x201 + sp];
+                var at = ram[0x202 + sp];
                 // Sprite tiles live in the second half of the tile set, hence + 0x100. The low two
                 // attribute bits pick one of the four sprite palettes. Setting bit 2 and
                 // multiplying by 4 gives the colour index, so attribute 2 gives (2 | 4) * 4 = 24.

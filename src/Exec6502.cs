@@ -394,8 +394,6 @@ namespace CSMW_Editor
                     sb.Append(string.Format("${0}", Read8(instructionAddr + 1).ToString("x2")));
                 else if (pair.CallAddrmode == addr_const_one)
                     sb.Append(string.Format("#{0}", Read8(instructionAddr + 1).ToString("x2")));
-                else if (pair.CallAddrmode == addr_const_one)
-                    sb.Append(string.Format("#{0}", Read8(instructionAddr + 1).ToString("x2")));
                 else if (pair.CallAddrmode == addr_const_two)
                     sb.Append(string.Format("#{0}", Read16(instructionAddr + 1).ToString("x4")));
                 else if (pair.CallAddrmode == addr_addr)
