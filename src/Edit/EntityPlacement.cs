@@ -131,7 +131,7 @@ namespace CSMW_Editor.Edit
         public bool MouseMove(Level level, MouseEventArgs e, Shift shift, Point camera)
         {
             // Dragging with any button held repeats the click action; plain hovering does nothing.
-            return (int)e.Button != 0 ? MouseDown(level, e, shift, camera) : false;
+            return e.Button != MouseButtons.None && MouseDown(level, e, shift, camera);
         }
 
         public bool MouseUp(Level level, MouseEventArgs e, Shift shift, Point camera)

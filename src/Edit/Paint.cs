@@ -41,7 +41,7 @@ namespace CSMW_Editor.Edit
 
         public bool MouseDown(Level level, MouseEventArgs e, Shift shift, System.Drawing.Point camera)
         {
-            if ((int)(e.Button & (MouseButtons.Left | MouseButtons.Right)) != 0)
+            if ((e.Button & (MouseButtons.Left | MouseButtons.Right)) != 0)
             {
                 // Right click always paints tile 0; left click paints the first selected tile.
                 int tileID = ((e.Button & MouseButtons.Right) != 0) ? 0 : GlobalOptions.tileSelect[0];
@@ -67,7 +67,7 @@ namespace CSMW_Editor.Edit
             // becomes 32.
             mouseOver = new Point(e.X & ~0x0F, e.Y & ~0x0F);
 
-            if ((int)e.Button != 0 && MouseDown(level, e, shift, camera))
+            if (e.Button != MouseButtons.None && MouseDown(level, e, shift, camera))
                 return true;
 
             // Nothing was painted, so a redraw is asked for only when the cursor moved to another

@@ -324,8 +324,8 @@ namespace CSMW_Editor.Edit
 
 			if ((e.Button & MouseButtons.Right) != 0 && GlobalOptions.selectedNode != null)
 			{
-				double x = (float)(e.X + camera.X - nodeLocation.X);
-				double y = (float)(e.Y + camera.Y - nodeLocation.Y);
+				double x = e.X + camera.X - nodeLocation.X;
+				double y = e.Y + camera.Y - nodeLocation.Y;
 				double l = Math.Sqrt(x * x + y * y);
 				x /= l;
 				y /= l;
@@ -517,7 +517,7 @@ namespace CSMW_Editor.Edit
 		Point GetTeleport(NesRomReader reader, int index)
 		{
 			int offset = 0x5298F + index * 4;
-			return new Point(((int)reader.Read8(offset)) << 8 | ((int)reader.Read8(offset + 1)), (int)reader.Read8(offset + 2));
+			return new Point(reader.Read8(offset) << 8 | reader.Read8(offset + 1), reader.Read8(offset + 2));
 		}
 
 		void SetTeleport(NesRomReader reader, int index, Point destination)
@@ -531,7 +531,7 @@ namespace CSMW_Editor.Edit
 		Point GetStageCamera(NesRomReader reader, int index)
 		{
 			int offset = 0x55A8D + index * 4;
-			return new Point(((int)reader.Read8(offset)) << 8 | ((int)reader.Read8(offset + 1)), (int)reader.Read8(offset + 2));
+			return new Point(reader.Read8(offset) << 8 | reader.Read8(offset + 1), reader.Read8(offset + 2));
 		}
 
 		/// <summary>
@@ -553,7 +553,7 @@ namespace CSMW_Editor.Edit
 		Point GetStageMarioPosition(NesRomReader reader, int index)
 		{
 			int offset = 0x55B83 + index * 4;
-			return new Point((((int)reader.Read8(offset)) << 8 | ((int)reader.Read8(offset + 1))) - 64, (int)reader.Read8(offset + 2));
+			return new Point((reader.Read8(offset) << 8 | reader.Read8(offset + 1)) - 64, reader.Read8(offset + 2));
 		}
 
 		void SetStageMarioPosition(NesRomReader reader, int index, Point destination)
