@@ -331,9 +331,9 @@ namespace CSMW_Editor
                             int quick = GlobalOptions.quickTileSelected;
                             g.DrawRectangle(new Pen(Brushes.Red, 3),
                                 (quick & 3) * 32, (quick >> 2) * 32, 32, 32);
-                            int tile2 = GlobalOptions.GetQuickTile(quick);
-                            lblSelectedDescription.Text = $"Behavior for tile {tile2.ToString("x2")}:\n" +
-                                $"  {TileBehavior.GetBehaviorDescription(reader, level.GetProperty(tile2, Level.PropertyEnum.behavior))}";
+                            int quickTile = GlobalOptions.GetQuickTile(quick);
+                            lblSelectedDescription.Text = $"Behavior for tile {quickTile.ToString("x2")}:\n" +
+                                $"  {TileBehavior.GetBehaviorDescription(reader, level.GetProperty(quickTile, Level.PropertyEnum.behavior))}";
                             ShowPanel(panelHotkeys);
                             break;
                         }
@@ -358,8 +358,8 @@ namespace CSMW_Editor
                             int entity = GlobalOptions.entitySelect;
                             g.DrawRectangle(new Pen(Brushes.Red, 3),
                                 (entity & 3) * 32, (entity >> 2) * 32, 32, 32);
-                            int entity2 = level.GetEntityIndex(entity);
-                            lblSelectedDescription.Text = $"Entity {entity2.ToString("x2")}:\n  {EntityGraphics.entityName[entity2]}";
+                            int entityID = level.GetEntityIndex(entity);
+                            lblSelectedDescription.Text = $"Entity {entityID.ToString("x2")}:\n  {EntityGraphics.entityName[entityID]}";
                             ShowPanel(panelHotkeys);
                             break;
                         }

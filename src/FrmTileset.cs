@@ -49,9 +49,6 @@ namespace CSMW_Editor
             picChrSelected.Parent = picChrSelect;
             picChrSelected.Location = new Point();
 
-            picTileSelected.BackColor = Color.Transparent;
-            picTileSelected.Parent = picTileSelect;
-
             picTilePartSelect.Image = new Bitmap(picTilePartSelect.Width, picTilePartSelect.Height);
 
             UpdatePalette();
