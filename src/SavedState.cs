@@ -6,13 +6,12 @@ namespace CSMW_Editor
     /// </summary>
     static class SavedState
     {
+        /// <summary>
+        /// Takes the RAM of a new Exec6502, which ResetMemory has already cleared with every OAM
+        /// entry off screen.
+        /// </summary>
         public static void LoadRegular(byte[] ram)
         {
-            for (int i = 0; i < ram.Length; i++)
-                ram[i] = 0;
-            // Every OAM entry starts off screen.
-            for (int i = 0; i < 256; i += 4)
-                ram[0x200 + i] = 0xF8;
             // In a level, in normal play.
             ram[0xDE] = 1;
             ram[0xDF] = 2;
